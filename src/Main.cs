@@ -782,7 +782,7 @@ namespace FTD
                                     // Backing out after a completed level still unlocks the next
                                     // level and saves; its return value is ignored because Back
                                     // always returns to the title screen.
-                                    if (Level.EndOfLevelReason == EndOfLevelResultReasons.ExitSeen)
+                                    if (Level.EndOfLevelReason == Level.EndOfLevelType.LevelComplete)
                                         UnlockNextAndSave();
 
                                     // start a transition from level to next level menu
@@ -795,7 +795,7 @@ namespace FTD
                                 else if (Input.ButtonReleased(NavButtons.Select))
                                 {
                                     // start a transition from level to next level
-                                    if (Level.EndOfLevelReason == EndOfLevelResultReasons.ExitSeen)
+                                    if (Level.EndOfLevelReason == Level.EndOfLevelType.LevelComplete)
                                     {
                                         // if this was the last level, exit
                                         if (Level.CurrentLevel == LevelData.Levels.Count - 1)

@@ -1,0 +1,130 @@
+/*
+ * Starts the game on the stand-in host as Main.Run does and drives it a frame at a time with the
+ * pad script, capturing the printed host events. The game's classes are static, so each harness
+ * first puts back the state that a fresh start of the program would have.
+ */
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using FTD.Core;
+using FTD.Utility;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FTD.Tests
+{
+    internal sealed class Harness : IDisposable
+    {
+        readonly StringWriter _output = new StringWriter();
+        readonly TextWriter _console = Console.Out;
+        readonly bool _realTime;
+        readonly Stopwatch _clock = Stopwatch.StartNew();
+        int _frames;
+        public readonly Main Game;
+        public readonly string Storage = Path.Combine(Path.GetTempPath(), "ftd-tests", Guid.NewGuid().ToString("N"));
+
+        public Harness(bool realTime = false)
+        {
+            _realTime = realTime;
+            Environment.SetEnvironmentVariable("XNA_STORAGE", Storage);
+            Console.SetOut(_output);
+
+            Settings.myGameState = new GameSettings();
+            Settings.StorageCallbackRunning = false;
+            SetField(typeof(Settings), "DataLoaded", false);
+            SetField(typeof(Menus), "QuitGame", false);
+            SetField(typeof(SystemState), "_message", null);
+            SetField(typeof(SystemState), "_openPurchasePopup", false);
+            SetField(typeof(Transition), "_pauseTransition", -1);
+            SetField(typeof(Input), "_lastHitPlayer", PlayerIndex.One);
+            SystemState.PlayingLevel = false;
+            SystemState.EditingLevel = false;
+            Transition.TransitionInProgress = false;
+            Particle.Init();
+            Player.Init();
+
+            Game = new Main();
+            Game.Startup();
+        }
+
+        public string Output
+        {
+            get { return _output.ToString(); }
+        }
+
+        public string SavePath
+        {
+            get { return Path.Combine(Storage, "FTD", "gamestate.sav"); }
+        }
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+                Frame();
+        }
+
+        /// <summary>
+        /// Runs the script's lines, a frame at a time, until every line has run.
+        /// </summary>
+        public void Play(string script)
+        {
+            Host.Feed(script);
+            int limit = 100000;
+            while (Host.Busy && --limit > 0)
+                Frame();
+            Assert.True(limit > 0, "the script did not finish");
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds, failing after the given number of frames.
+        /// </summary>
+        public void Until(Func<bool> condition, int maxFrames = 3000)
+        {
+            for (int i = 0; !condition(); i++)
+            {
+                Assert.True(i < maxFrames, "gave up waiting");
+                Frame();
+            }
+        }
+
+        /// <summary>
+        /// One frame; in real time, frames keep to 60 a second as Main.Run's do.
+        /// </summary>
+        void Frame()
+        {
+            Game.Tick();
+            _frames++;
+            long wait = _frames * TimeSpan.TicksPerSecond / 60 - _clock.Elapsed.Ticks;
+            if (_realTime && wait > 0)
+                Thread.Sleep(TimeSpan.FromTicks(wait));
+        }
+
+        /// <summary>
+        /// From the logo, through the title, to the main menu.
+        /// </summary>
+        public void ToMainMenu()
+        {
+            Play("1 Start\n2\n1 Start\n2");
+            Assert.Equal(SystemState.GameStates.MainMenu, SystemState.GameState);
+        }
+
+        public static void SetField(Type type, string name, object value)
+        {
+            type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).SetValue(null, value);
+        }
+
+        public static object GetField(Type type, string name)
+        {
+            return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).GetValue(null);
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(_console);
+        }
+    }
+}
