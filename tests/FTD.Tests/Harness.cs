@@ -6,9 +6,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using FTD.Core;
+using FTD.Data;
 using FTD.Utility;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -27,9 +29,10 @@ namespace FTD.Tests
         public readonly Main Game;
         public readonly string Storage = Path.Combine(Path.GetTempPath(), "ftd-tests", Guid.NewGuid().ToString("N"));
 
-        public Harness(bool realTime = false)
+        public Harness(bool realTime = false, string storage = null)
         {
             _realTime = realTime;
+            Storage = storage ?? Storage;
             Environment.SetEnvironmentVariable("XNA_STORAGE", Storage);
             Console.SetOut(_output);
 
@@ -110,6 +113,66 @@ namespace FTD.Tests
         {
             Play("1 Start\n2\n1 Start\n2");
             Assert.Equal(SystemState.GameStates.MainMenu, SystemState.GameState);
+        }
+
+        /// <summary>
+        /// New Game, then the level's chapter and the level, unlocking it first; returns once the
+        /// level is in play after ready, set, go.
+        /// </summary>
+        public void StartLevel(int level)
+        {
+            ToMainMenu();
+            Level.UnlockLevel(level);
+            int chapter = LevelData.Levels[level].Chapter;
+            int first = LevelData.Levels.FindIndex(l => l.Chapter == chapter);
+            Play("1 A\n1");
+            for (int i = 0; i < chapter; i++)
+                Play("1 DPadDown\n1");
+            Play("1 A\n1");
+            for (int i = first; i < level; i++)
+                Play("1 DPadDown\n1");
+            Play("1 A");
+            Until(() => SystemState.GameState == SystemState.GameStates.PlayingLevel && !SystemState.LevelStartMessageActive);
+            Assert.Equal(level, Level.CurrentLevel);
+        }
+
+        /// <summary>
+        /// Moves the player's cursor with the left stick onto the cell, then presses the button.
+        /// </summary>
+        public void Place(int cellX, int cellY, string button, MyPlayerIndex player = MyPlayerIndex.One)
+        {
+            string pad = player == MyPlayerIndex.One ? "" : "2:";
+            int x = (int)Math.Round((cellX * 32 + 16 - Player.PlayerX(player)) / 5.0);
+            int y = (int)Math.Round((cellY * 32 + 16 - Player.PlayerY(player)) / 5.0);
+            if (x != 0)
+                Play(Math.Abs(x) + " " + pad + (x > 0 ? "LX=1" : "LX=-1"));
+            if (y != 0)
+                Play(Math.Abs(y) + " " + pad + (y > 0 ? "LY=-1" : "LY=1"));
+            Play("1 " + pad + button + "\n1");
+        }
+
+        /// <summary>
+        /// The menu on show and the selected item of each menu.
+        /// </summary>
+        public static int CurrentMenu
+        {
+            get { return (int)GetField(typeof(Menus), "_currMenu"); }
+        }
+
+        public static int SelectedItem(int menu)
+        {
+            object item = ((Array)GetField(typeof(Menus), "MenuDefs")).GetValue(menu);
+            return (int)item.GetType().GetField("SelectedItem").GetValue(item);
+        }
+
+        /// <summary>
+        /// The draws of the last drawn frame, as the script's snap prints them.
+        /// </summary>
+        public string[] Snap()
+        {
+            int start = Output.Length;
+            Play("snap");
+            return Output.Substring(start).Split('\n').Where(l => l.Contains(" draw ")).ToArray();
         }
 
         public static void SetField(Type type, string name, object value)
