@@ -60,7 +60,7 @@ namespace FTD.Core
 
         public void WaitForRelease()
         {
-            _waitForRelease = true;
+            _waitForRelease = Down;
             Hit = false;
             Released = false;
             Down = false;

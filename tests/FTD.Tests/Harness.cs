@@ -8,6 +8,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using FTD.Core;
 using FTD.Data;
@@ -126,10 +127,10 @@ namespace FTD.Tests
             int chapter = LevelData.Levels[level].Chapter;
             int first = LevelData.Levels.FindIndex(l => l.Chapter == chapter);
             Play("1 A\n1");
-            for (int i = 0; i < chapter; i++)
+            while (SelectedItem(CurrentMenu) != chapter)
                 Play("1 DPadDown\n1");
             Play("1 A\n1");
-            for (int i = first; i < level; i++)
+            while (SelectedItem(CurrentMenu) != level - first)
                 Play("1 DPadDown\n1");
             Play("1 A");
             Until(() => SystemState.GameState == SystemState.GameStates.PlayingLevel && !SystemState.LevelStartMessageActive);
@@ -170,9 +171,10 @@ namespace FTD.Tests
         /// </summary>
         public string[] Snap()
         {
-            int start = Output.Length;
+            StringBuilder output = _output.GetStringBuilder();
+            int start = output.Length;
             Play("snap");
-            return Output.Substring(start).Split('\n').Where(l => l.Contains(" draw ")).ToArray();
+            return output.ToString(start, output.Length - start).Split('\n').Where(l => l.Contains(" draw ")).ToArray();
         }
 
         public static void SetField(Type type, string name, object value)
