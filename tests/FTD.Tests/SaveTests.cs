@@ -1,0 +1,55 @@
+/*
+ * gamestate.sav in the storage container: written on quitting, read on the title's Start.
+ */
+using System;
+using System.IO;
+using FTD.Core;
+using FTD.Data;
+using FTD.Utility;
+using Xunit;
+
+namespace FTD.Tests
+{
+    public class SaveTests
+    {
+        [Fact]
+        public void ProgressAndSettingsComeBackOnTheTitlesStartAndAWrongEndMarkerResetsThem()
+        {
+            string storage;
+            using (Harness h = new Harness())
+            {
+                storage = h.Storage;
+                h.ToMainMenu();
+                LevelData.Levels[1].Completed = true;
+                LevelData.Levels[1].BestTime = new TimeSpan(0, 0, 42);
+                Level.UnlockLevel(1);
+                Level.UnlockLevel(2);
+                Settings.myGameState.Vibration = false;
+                h.Play("1 DPadUp\n1\n1 A\n1\n1 A\n2");
+                Assert.True(h.Game.ExitRequested);
+            }
+            using (Harness h = new Harness(storage: storage))
+            {
+                Assert.False(LevelData.Levels[1].Completed);
+                h.ToMainMenu();
+                Assert.True(LevelData.Levels[1].Completed);
+                Assert.Equal(new TimeSpan(0, 0, 42), LevelData.Levels[1].BestTime);
+                Assert.False(LevelData.Levels[2].Locked);
+                Assert.True(LevelData.Levels[3].Locked);
+                Assert.False(Settings.myGameState.Vibration);
+                Assert.True(Settings.myGameState.Music);
+
+                byte[] save = File.ReadAllBytes(h.SavePath);
+                save[save.Length - 1]++;
+                File.WriteAllBytes(h.SavePath, save);
+            }
+            using (Harness h = new Harness(storage: storage))
+            {
+                h.ToMainMenu();
+                Assert.False(LevelData.Levels[1].Completed);
+                Assert.True(LevelData.Levels[2].Locked);
+                Assert.False(LevelData.Levels[0].Locked);
+            }
+        }
+    }
+}
