@@ -907,7 +907,7 @@ namespace FTD
         /// </summary>
         private static void EndOfLevelRetryCompleted(IAsyncResult result)
         {
-            // Reached when the level ended for any reason other than seeing the exit.
+            // Reached when the level ended for any reason other than being completed.
             Level.RestartLevel();
         }
 

@@ -2,8 +2,8 @@
  * Reads one logical button on one pad, where any of several physical buttons counts, such as the
  * left bumper or the left trigger. Update must run once per frame. Hit and Released are true only
  * on the frame the button goes down or up; Pulsed is true on the hit and then repeatedly while it
- * is held, for scrolling menus. After WaitForRelease the button reads as up until it has been let
- * go, so a press that changed screens is not read again on the new one.
+ * is held, for scrolling menus. After WaitForRelease a button that is down reads as up until it has
+ * been let go, so a press that changed screens is not read again on the new one.
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;

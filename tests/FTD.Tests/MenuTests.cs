@@ -58,9 +58,10 @@ namespace FTD.Tests
                 Assert.Equal(SystemState.GameStates.MainMenu, SystemState.GameState);
 
                 Level.UnlockLevel(3);
-                h.Play("1 B\n1\n" + Down + "\n1 A\n1\n1 A\n1\nguide 0\n80");
+                h.Play("1 B\n1\n" + Down + "\n1 A\n1\n1 A\n1\nguide 1\nguide 0\n80");
                 Assert.Contains("message box \"Trial Limit\": The trial version only lets you play the easy chapter.", h.Output);
                 Assert.Contains("[OK | Buy Now]", h.Output);
+                Assert.Contains("message box \"Error\": You must be signed in to be able to buy this game.", h.Output);
                 Assert.Equal(SystemState.GameStates.MainMenu, SystemState.GameState);
                 Assert.Equal(3, Harness.CurrentMenu);
 
