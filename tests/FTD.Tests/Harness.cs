@@ -22,6 +22,12 @@ namespace FTD.Tests
 {
     internal sealed class Harness : IDisposable
     {
+        /// <summary>
+        /// One press of down or up on the D-pad, and the frame that lets it go.
+        /// </summary>
+        public const string Down = "1 DPadDown\n1";
+        public const string Up = "1 DPadUp\n1";
+
         readonly StringWriter _output = new StringWriter();
         readonly TextWriter _console = Console.Out;
         readonly bool _realTime;

@@ -17,9 +17,6 @@ namespace FTD.Tests
 {
     public class LevelTests
     {
-        const string Down = "1 DPadDown\n1";
-        const string Up = "1 DPadUp\n1";
-
         static void WaitForEnd(Harness h)
         {
             h.Until(() => SystemState.GameState == SystemState.GameStates.EndOfLevel, 200000);
@@ -32,7 +29,7 @@ namespace FTD.Tests
             {
                 h.ToMainMenu();
                 Level.UnlockLevel(1);
-                h.Play("1 A\n1\n1 A\n1\n" + Down + "\n1 A");
+                h.Play("1 A\n1\n1 A\n1\n" + Harness.Down + "\n1 A");
                 Assert.Contains(h.Snap(), d => d.Contains("draw 128x72 "));
                 h.Until(() => SystemState.GameState == SystemState.GameStates.PlayingLevel);
                 List<string> shown = new List<string>();
@@ -178,18 +175,18 @@ namespace FTD.Tests
                 h.Play("disconnect 1\n1");
                 Assert.Equal(SystemState.GameStates.LevelMenu, SystemState.GameState);
                 Assert.Equal((int)Menus.MenuNames.PauseMenu, Harness.CurrentMenu);
-                h.Play("connect 1\n1\n" + Down + "\n1 A\n1");
+                h.Play("connect 1\n1\n" + Harness.Down + "\n1 A\n1");
                 Assert.True(SystemState.LevelStartMessageActive);
                 Assert.Equal(SystemState.GameStates.PlayingLevel, SystemState.GameState);
 
                 h.Until(() => !SystemState.LevelStartMessageActive);
-                h.Play("1 Start\n1\n" + Down + "\n1 A\n1");
+                h.Play("1 Start\n1\n" + Harness.Down + "\n1 A\n1");
                 Assert.Equal(10, Harness.CurrentMenu);
-                h.Play(Down + "\n1 A\n1");
+                h.Play(Harness.Down + "\n1 A\n1");
                 Assert.Equal((int)Menus.MenuNames.PauseMenu, Harness.CurrentMenu);
                 h.Play("1 A\n1\n1 B\n1");
                 Assert.Equal((int)Menus.MenuNames.PauseMenu, Harness.CurrentMenu);
-                h.Play("1 A\n1\n" + Up + "\n1 A\n1");
+                h.Play("1 A\n1\n" + Harness.Up + "\n1 A\n1");
                 h.Until(() => SystemState.GameState == SystemState.GameStates.TitleScreen);
                 Assert.False(SystemState.PlayingLevel);
             }
@@ -230,7 +227,7 @@ namespace FTD.Tests
                 Assert.True(Settings.myGameState.GameComplete);
 
                 Harness.SetField(typeof(Level), "_lastAllLevelsCompleteCheck", DateTime.MinValue);
-                h.Play("2\n" + Up + "\n1 A\n1\n1 A\n2");
+                h.Play("2\n" + Harness.Up + "\n1 A\n1\n1 A\n2");
                 Assert.Single(h.Output.Split('\n'), l => l.Contains("message box \"The Epilogue\": "));
                 Assert.True(h.Game.ExitRequested);
             }

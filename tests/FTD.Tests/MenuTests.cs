@@ -15,9 +15,6 @@ namespace FTD.Tests
 {
     public class MenuTests
     {
-        const string Down = "1 DPadDown\n1";
-        const string Up = "1 DPadUp\n1";
-
         static bool Drawn(string[] draws, int x, int y, string glyphSource)
         {
             return draws.Any(d => d.Contains("draw Fonts\\mainfont at " + x + "," + y + " src " + glyphSource + ","));
@@ -29,11 +26,11 @@ namespace FTD.Tests
             using (Harness h = new Harness())
             {
                 h.ToMainMenu();
-                h.Play(Up);
+                h.Play(Harness.Up);
                 Assert.Equal(4, Harness.SelectedItem(0));
-                h.Play(Up);
+                h.Play(Harness.Up);
                 Assert.Equal(3, Harness.SelectedItem(0));
-                h.Play(Down + "\n" + Down);
+                h.Play(Harness.Down + "\n" + Harness.Down);
                 Assert.Equal(0, Harness.SelectedItem(0));
 
                 LevelData.Levels[0].Completed = true;
@@ -53,12 +50,12 @@ namespace FTD.Tests
                 Assert.True(Drawn(levels, 800, 352, "13,63"));
 
                 int before = h.Output.Length;
-                h.Play(Down + "\n" + Down + "\n1 A\n80");
+                h.Play(Harness.Down + "\n" + Harness.Down + "\n1 A\n80");
                 Assert.Contains("cue played: Tile Touch", h.Output.Substring(before));
                 Assert.Equal(SystemState.GameStates.MainMenu, SystemState.GameState);
 
                 Level.UnlockLevel(3);
-                h.Play("1 B\n1\n" + Down + "\n1 A\n1\n1 A\n1\nguide 1\nguide 0\n80");
+                h.Play("1 B\n1\n" + Harness.Down + "\n1 A\n1\n1 A\n1\nguide 1\nguide 0\n80");
                 Assert.Contains("message box \"Trial Limit\": The trial version only lets you play the easy chapter.", h.Output);
                 Assert.Contains("[OK | Buy Now]", h.Output);
                 Assert.Contains("message box \"Error\": You must be signed in to be able to buy this game.", h.Output);
@@ -78,7 +75,7 @@ namespace FTD.Tests
             using (Harness h = new Harness())
             {
                 h.ToMainMenu();
-                h.Play(Down + "\n" + Down + "\n1 A\n1");
+                h.Play(Harness.Down + "\n" + Harness.Down + "\n1 A\n1");
                 Assert.Equal((int)Menus.MenuNames.CreditsMenu, Harness.CurrentMenu);
                 Assert.True(Drawn(h.Snap(), 360, 260, "195,21"));
                 h.Play("1 B\n1");
@@ -95,15 +92,15 @@ namespace FTD.Tests
             {
                 storage = h.Storage;
                 h.ToMainMenu();
-                h.Play(Down + "\n1 A\n1");
+                h.Play(Harness.Down + "\n1 A\n1");
                 Assert.Equal(8, Harness.CurrentMenu);
                 int before = h.Output.Length;
                 h.Play("1 A\n1");
                 Assert.Contains("storage device handed over", h.Output.Substring(before));
 
-                h.Play(Down + "\n1 A\n1");
+                h.Play(Harness.Down + "\n1 A\n1");
                 Assert.False(Settings.myGameState.Vibration);
-                h.Play(Down);
+                h.Play(Harness.Down);
                 before = h.Output.Length;
                 h.Play("1 A");
                 Assert.Contains("cue stopped: Menu Song", h.Output.Substring(before));
@@ -113,7 +110,7 @@ namespace FTD.Tests
                 h.Play("1\n1 A\n1");
                 Assert.False(Settings.myGameState.Music);
 
-                h.Play("1 B\n1\n" + Up + "\n" + Up + "\n1 A\n1\n1 A\n2");
+                h.Play("1 B\n1\n" + Harness.Up + "\n" + Harness.Up + "\n1 A\n1\n1 A\n2");
                 Assert.True(h.Game.ExitRequested);
             }
             using (Harness h = new Harness(storage: storage))
@@ -136,7 +133,7 @@ namespace FTD.Tests
             using (Harness h = new Harness())
             {
                 h.ToMainMenu();
-                h.Play(Down + "\n" + Down + "\n" + Down + "\n1 A\n1\nguide 0\n1");
+                h.Play(Harness.Down + "\n" + Harness.Down + "\n" + Harness.Down + "\n1 A\n1\nguide 0\n1");
                 Assert.Contains("message box \"Error\": You must be signed in to be able to buy this game.", h.Output);
                 Assert.DoesNotContain("marketplace", h.Output);
 
@@ -153,13 +150,13 @@ namespace FTD.Tests
             using (Harness h = new Harness())
             {
                 h.ToMainMenu();
-                h.Play(Up + "\n1 A\n1");
+                h.Play(Harness.Up + "\n1 A\n1");
                 Assert.Equal(9, Harness.CurrentMenu);
-                h.Play(Down + "\n1 A\n1");
+                h.Play(Harness.Down + "\n1 A\n1");
                 Assert.Equal((int)Menus.MenuNames.MainMenu, Harness.CurrentMenu);
                 Assert.False(h.Game.ExitRequested);
 
-                h.Play("1 A\n1\n" + Up + "\n1 A\n2");
+                h.Play("1 A\n1\n" + Harness.Up + "\n1 A\n2");
                 Assert.True(h.Game.ExitRequested);
                 Assert.True(File.Exists(h.SavePath));
             }
@@ -171,18 +168,18 @@ namespace FTD.Tests
             using (Harness h = new Harness())
             {
                 h.ToMainMenu();
-                h.Play(Up + "\n" + Up);
+                h.Play(Harness.Up + "\n" + Harness.Up);
                 Assert.Equal(3, Harness.SelectedItem(0));
                 Harness.SetField(typeof(Guide), "_trialMode", false);
                 try
                 {
                     h.Play("1");
                     Assert.Equal(2, Harness.SelectedItem(0));
-                    h.Play(Down);
+                    h.Play(Harness.Down);
                     Assert.Equal(4, Harness.SelectedItem(0));
-                    h.Play(Down);
+                    h.Play(Harness.Down);
                     Assert.Equal(0, Harness.SelectedItem(0));
-                    h.Play(Up + "\n" + Up);
+                    h.Play(Harness.Up + "\n" + Harness.Up);
                     Assert.Equal(2, Harness.SelectedItem(0));
                 }
                 finally
