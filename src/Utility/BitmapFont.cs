@@ -24,7 +24,10 @@ namespace FTD.Utility
         }
 
         private readonly Dictionary<char, Glyph> _glyphs = new Dictionary<char, Glyph>();
-        private readonly Dictionary<string, int> _kerning = new Dictionary<string, int>();
+        /// <summary>
+        /// Kern adjustments keyed by the left character in the high 16 bits and the right in the low.
+        /// </summary>
+        private readonly Dictionary<int, int> _kerning = new Dictionary<int, int>();
         private Texture2D _sheet;
         private SpriteBatch _batch;
 
@@ -52,7 +55,7 @@ namespace FTD.Utility
 
             foreach (XmlElement node in xml.GetElementsByTagName("kernpair"))
             {
-                _kerning[node.GetAttribute("left") + node.GetAttribute("right")] = int.Parse(node.GetAttribute("adjust"));
+                _kerning[node.GetAttribute("left")[0] << 16 | node.GetAttribute("right")[0]] = int.Parse(node.GetAttribute("adjust"));
             }
         }
 
@@ -100,7 +103,7 @@ namespace FTD.Utility
         {
             int adjust = 0;
             if (i + 1 < text.Length)
-                _kerning.TryGetValue(text.Substring(i, 2), out adjust);
+                _kerning.TryGetValue(text[i] << 16 | text[i + 1], out adjust);
             return adjust;
         }
     }
