@@ -60,6 +60,7 @@ namespace FTD.Utility
 			if (myGameState.Device != null)
 			{
 				Core.Level.ResetAllLevelStates();
+				BinaryReader stateFile = null;
 
 				try
 				{
@@ -67,7 +68,7 @@ namespace FTD.Utility
 					string filePath = Path.Combine(container.Path, "gamestate.sav");
 					if (File.Exists(filePath))
 					{
-						BinaryReader stateFile = new BinaryReader(File.Open(filePath, FileMode.Open));
+						stateFile = new BinaryReader(File.Open(filePath, FileMode.Open));
 
 						if (stateFile.BaseStream.Length > 20)
 						{
@@ -115,6 +116,9 @@ namespace FTD.Utility
 				}
 				catch
 				{
+					// A file that failed to read is closed too, or it would stay open and stop every save.
+					if (stateFile != null)
+						stateFile.Close();
 					Core.Level.ResetAllLevelStates();
 					Core.SystemState.ShowMessage("Error", "Failed to load your game settings. Your memory device may have been unplugged.");
 				}

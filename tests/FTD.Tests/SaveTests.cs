@@ -3,6 +3,7 @@
  */
 using System;
 using System.IO;
+using System.Linq;
 using FTD.Core;
 using FTD.Data;
 using FTD.Utility;
@@ -49,6 +50,35 @@ namespace FTD.Tests
                 Assert.False(LevelData.Levels[1].Completed);
                 Assert.True(LevelData.Levels[2].Locked);
                 Assert.False(LevelData.Levels[0].Locked);
+            }
+        }
+
+        [Fact]
+        public void AfterASaveThatFailsToLoadQuittingWritesAGoodOne()
+        {
+            string storage;
+            int length;
+            using (Harness h = new Harness())
+            {
+                storage = h.Storage;
+                h.ToMainMenu();
+                h.Play(Harness.Up + "\n1 A\n1\n1 A\n2");
+                length = File.ReadAllBytes(h.SavePath).Length;
+                File.WriteAllBytes(h.SavePath, File.ReadAllBytes(h.SavePath).Take(45).ToArray());
+            }
+            using (Harness h = new Harness(storage: storage))
+            {
+                h.ToMainMenu();
+                h.Play("guide 0\n1\n" + Harness.Up + "\n1 A\n1\n1 A\n2");
+                Assert.Contains("message box \"Error\": Failed to load", h.Output);
+                Assert.DoesNotContain("Failed to save", h.Output);
+                Assert.Equal(length, File.ReadAllBytes(h.SavePath).Length);
+            }
+            using (Harness h = new Harness(storage: storage))
+            {
+                h.ToMainMenu();
+                h.Play("1");
+                Assert.DoesNotContain("Failed to load", h.Output);
             }
         }
     }
