@@ -51,6 +51,10 @@ namespace FTD.Core
 		/// storage callback has finished, and only then exits the game.
 		/// </summary>
 		private static bool QuitGame = false;
+		/// <summary>
+		/// The level chosen, from the start of its wipe-out until it starts, and -1 otherwise.
+		/// </summary>
+		private static int _levelToStart = -1;
         
         public enum MenuNames : int
         {
@@ -581,7 +585,7 @@ namespace FTD.Core
         /// <summary>
         /// Runs once per frame while a menu is open. It finishes a pending quit, syncs the purchase
         /// entry with the trial state, then handles at most one input, checked in the order Select,
-        /// Back, Down, Up, Start.
+        /// Back, Down, Up, Start. No input is handled while the wipe into a chosen level runs.
         /// </summary>
         public static void Update(Game game)
         {
@@ -614,6 +618,9 @@ namespace FTD.Core
 				}
 				MenuDefs[0].Items[3].Visible = false;
 			}
+
+            if (_levelToStart > -1)
+                return;
 						
             if (Input.ButtonHit(NavButtons.Select))
             {
@@ -664,8 +671,8 @@ namespace FTD.Core
 						    }
 						    
                             // The level starts only after the wipe-out finishes, in
-                            // LevelStartCompleted, which reads the selected item again at that
-                            // point.
+                            // LevelStartCompleted, which starts the level held here.
+                            _levelToStart = item.ActionData;
                             Transition.WipeOut(LevelStartCompleted);
                         }
                         else
@@ -777,16 +784,15 @@ namespace FTD.Core
 		}
 		
 		/// <summary>
-		/// Reads the chosen level from the current menu's selected item at this moment, so that
-		/// selection must still be the one picked when the wipe began. ActionData is the global
-		/// level index, and the level always starts with editing false.
+		/// Starts the level chosen when the wipe began, whatever was pressed since. It is the
+		/// item's ActionData, the global level index, and the level always starts with editing false.
 		/// </summary>
 		private static void LevelStartCompleted(IAsyncResult result)
 		{
 			CloseMenu();
-            MenuItem item = MenuDefs[_currMenu].Items[MenuDefs[_currMenu].SelectedItem];
             bool editing = false;
-            Level.StartLevel(item.ActionData, editing);
+            Level.StartLevel(_levelToStart, editing);
+            _levelToStart = -1;
 		}
         
         /// <summary>

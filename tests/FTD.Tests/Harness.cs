@@ -47,6 +47,7 @@ namespace FTD.Tests
             Settings.StorageCallbackRunning = false;
             SetField(typeof(Settings), "DataLoaded", false);
             SetField(typeof(Menus), "QuitGame", false);
+            SetField(typeof(Menus), "_levelToStart", -1);
             SetField(typeof(SystemState), "_message", null);
             SetField(typeof(SystemState), "_openPurchasePopup", false);
             SetField(typeof(Transition), "_pauseTransition", -1);

@@ -70,6 +70,21 @@ namespace FTD.Tests
         }
 
         [Fact]
+        public void PressesDuringTheWipeIntoALevelLeaveTheChosenLevelToStart()
+        {
+            using (Harness h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Play("1 A\n1\n1 A\n1\n1 A\n1\n" + Harness.Down + "\n1 B\n1");
+                Assert.True(Transition.TransitionInProgress);
+                h.Until(() => SystemState.GameState == SystemState.GameStates.PlayingLevel);
+                Assert.Equal(0, Level.CurrentLevel);
+                h.Play("60");
+                Assert.Equal(SystemState.GameStates.PlayingLevel, SystemState.GameState);
+            }
+        }
+
+        [Fact]
         public void CreditsShowAndBackReturnsToTheMainMenu()
         {
             using (Harness h = new Harness())
