@@ -801,8 +801,9 @@ namespace FTD
                                         if (Level.CurrentLevel == LevelData.Levels.Count - 1)
                                         {
                                             // For example, with 20 levels and CurrentLevel 19
-                                            // there is no next level, so Select returns to the
-                                            // title instead of trying to start level 20.
+                                            // there is no next level, so Select saves and returns
+                                            // to the title instead of trying to start level 20.
+                                            UnlockNextAndSave();
                                             Transition.WipeOut(EndOfLevelExitCompleted);
                                         }
                                         else
@@ -849,13 +850,16 @@ namespace FTD
 
         /// <summary>
         /// Used to unlock next level and save in one go since we want it to save in the same place.  On TRIAL,
-        /// only the first chapter is unlockable.
+        /// only the first chapter is unlockable. The progress is saved even when nothing is unlocked.
         /// </summary>
         private static bool UnlockNextAndSave()
         {
             // there is no level after the last one
             if (Level.CurrentLevel + 1 >= LevelData.Levels.Count)
+            {
+                Settings.SetupStorageDevice(true, false);
                 return false;
+            }
 
             // on trial, if we're not attempting to unlock the only level on the first chapter, don't allow the unlock here.
             if (LevelData.Levels[Level.CurrentLevel + 1].Chapter > 0 && SystemState.TrialMode)
@@ -865,8 +869,9 @@ namespace FTD
                 // exits to the title instead of starting the level; chapter 0 levels unlock
                 // normally.
                 SystemState.ShowMessage("Trial Limit", "The trial version only lets you play the easy chapter.\n\nBuy the full version to play all chapters.", true);
-                // Nothing is unlocked or saved on this path, so trial progress stops at the last
-                // level of chapter 0.
+                // Nothing is unlocked on this path, so trial progress stops at the last level of
+                // chapter 0; the level just won is still saved.
+                Settings.SetupStorageDevice(true, false);
                 return false;
             }
 

@@ -165,10 +165,12 @@ namespace FTD.Core
 				Level.EndOfLevelReason = EndOfLevelType.LevelComplete;
 				SystemState.GameState = SystemState.GameStates.EndOfLevel;
 				Audio.PlayMusic(Audio.MusicNames.LevelComplete);
+				// Stores the time this run took when the level has no time yet or this run was
+				// faster. For example, a 2:00 level finished with 0:45 left took 1:15.
+				TimeSpan runTime = LevelData.Levels[Level.CurrentLevel].LevelTime.Subtract(Level.LevelTime);
+				if(!LevelData.Levels[Level.CurrentLevel].Completed || runTime < LevelData.Levels[Level.CurrentLevel].BestTime)
+					LevelData.Levels[Level.CurrentLevel].BestTime = runTime;
 				LevelData.Levels[Level.CurrentLevel].Completed = true;
-				// Stores the time this run took. For example, a 2:00 level finished with 0:45 left
-				// records 1:15.
-				LevelData.Levels[Level.CurrentLevel].BestTime = LevelData.Levels[Level.CurrentLevel].LevelTime.Subtract(Level.LevelTime);
 			}
 		
 			// Waiting two seconds after the last explosion gives the final blast time to clear

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using FTD.Core;
 using FTD.Data;
 using FTD.Utility;
@@ -130,10 +131,13 @@ namespace FTD.Tests
         }
 
         [Fact]
-        public void TheLastLevelAndTheTrialLimitReturnToTheTitle()
+        public void TheLastLevelAndTheTrialLimitReturnToTheTitleAndSave()
         {
+            string storage;
+            TimeSpan time;
             using (Harness h = new Harness())
             {
+                storage = h.Storage;
                 Harness.SetField(typeof(Guide), "_trialMode", false);
                 try
                 {
@@ -143,6 +147,7 @@ namespace FTD.Tests
                     Assert.Equal(Level.EndOfLevelType.LevelComplete, Level.EndOfLevelReason);
                     h.Play("1 A\n1");
                     h.Until(() => SystemState.GameState == SystemState.GameStates.TitleScreen);
+                    Assert.True(File.Exists(h.SavePath));
                 }
                 finally
                 {
@@ -157,6 +162,44 @@ namespace FTD.Tests
                 Assert.Contains("[OK | Buy Now]", h.Output);
                 h.Until(() => SystemState.GameState == SystemState.GameStates.TitleScreen);
                 Assert.True(LevelData.Levels[3].Locked);
+                time = LevelData.Levels[2].BestTime;
+            }
+            using (Harness h = new Harness(storage: storage))
+            {
+                h.ToMainMenu();
+                Assert.True(LevelData.Levels[2].Completed);
+                Assert.Equal(time, LevelData.Levels[2].BestTime);
+                Assert.True(LevelData.Levels[3].Locked);
+            }
+        }
+
+        [Fact]
+        public void ASlowerWinKeepsTheFasterTime()
+        {
+            string storage;
+            TimeSpan best;
+            using (Harness h = new Harness())
+            {
+                storage = h.Storage;
+                h.StartLevel(1);
+                h.Place(5, 10, "B");
+                WaitForEnd(h);
+                best = LevelData.Levels[1].BestTime;
+                h.Play("1 B\n1");
+                h.Until(() => SystemState.GameState == SystemState.GameStates.TitleScreen);
+
+                h.StartLevel(1);
+                Thread.Sleep(1500);
+                h.Place(5, 10, "B");
+                WaitForEnd(h);
+                h.Play("1 B\n1");
+                h.Until(() => SystemState.GameState == SystemState.GameStates.TitleScreen);
+                Assert.Equal(best, LevelData.Levels[1].BestTime);
+            }
+            using (Harness h = new Harness(storage: storage))
+            {
+                h.ToMainMenu();
+                Assert.Equal(best, LevelData.Levels[1].BestTime);
             }
         }
 
