@@ -854,15 +854,11 @@ namespace FTD
         /// </summary>
         private static bool UnlockNextAndSave()
         {
-            // there is no level after the last one
-            if (Level.CurrentLevel + 1 >= LevelData.Levels.Count)
-            {
-                Settings.SetupStorageDevice(true, false);
-                return false;
-            }
+            // there is nothing to unlock after the last level
+            bool unlock = Level.CurrentLevel + 1 < LevelData.Levels.Count;
 
             // on trial, if we're not attempting to unlock the only level on the first chapter, don't allow the unlock here.
-            if (LevelData.Levels[Level.CurrentLevel + 1].Chapter > 0 && SystemState.TrialMode)
+            if (unlock && LevelData.Levels[Level.CurrentLevel + 1].Chapter > 0 && SystemState.TrialMode)
             {
                 // For example, if level 5 is the one being unlocked and its Chapter is 1 while
                 // TrialMode is set, the message is shown and false is returned, so the caller
@@ -871,18 +867,18 @@ namespace FTD
                 SystemState.ShowMessage("Trial Limit", "The trial version only lets you play the easy chapter.\n\nBuy the full version to play all chapters.", true);
                 // Nothing is unlocked on this path, so trial progress stops at the last level of
                 // chapter 0; the level just won is still saved.
-                Settings.SetupStorageDevice(true, false);
-                return false;
+                unlock = false;
             }
 
             // The unlock is applied before the storage call so that whatever the storage setup
             // writes already includes the new level.
-            Level.UnlockLevel(Level.CurrentLevel + 1);
+            if (unlock)
+                Level.UnlockLevel(Level.CurrentLevel + 1);
             // Called with different arguments than the call made when leaving the title screen.
             Settings.SetupStorageDevice(true, false);
             // True tells the Select branch that the next level may be started; the Back branch
             // ignores it.
-            return true;
+            return unlock;
         }
 
         /// <summary>

@@ -63,8 +63,9 @@ namespace FTD.Tests
                 storage = h.Storage;
                 h.ToMainMenu();
                 h.Play(Harness.Up + "\n1 A\n1\n1 A\n2");
-                length = File.ReadAllBytes(h.SavePath).Length;
-                File.WriteAllBytes(h.SavePath, File.ReadAllBytes(h.SavePath).Take(45).ToArray());
+                byte[] save = File.ReadAllBytes(h.SavePath);
+                length = save.Length;
+                File.WriteAllBytes(h.SavePath, save.Take(45).ToArray());
             }
             using (Harness h = new Harness(storage: storage))
             {
