@@ -111,7 +111,7 @@ namespace FTD.Core {
                         xSpeed = Rand.rndGen.Next(-200, 200);
                         break;
                     case 1:     //bottom
-                        y = 720;
+                        y = 770;
                         x = Rand.rndGen.Next(1280);
                         ySpeed = Rand.rndGen.Next(-200, -1);
                         xSpeed = Rand.rndGen.Next(-200, 200);
@@ -124,7 +124,7 @@ namespace FTD.Core {
                         break;
                     case 3:     //right
                         // 1330 is 50 pixels past the right edge of the 1280 × 720 area; the top
-                        // and left spawns use −50.
+                        // and left spawns use −50 and the bottom 770.
                         x = 1330;
                         y = Rand.rndGen.Next(720);
                         ySpeed = Rand.rndGen.Next(-200, 200);

@@ -126,7 +126,7 @@ namespace FTD.Core {
             }
 
             // else we ask for more players to be added in
-            for (int i = 0; i <= (int)PlayerIndex.Three; i++) {
+            for (int i = 0; i <= (int)PlayerIndex.Four; i++) {
                 // Scans pads One to Four, and skips any pad that an active player already owns.
                 if (Input.IsConnected((PlayerIndex)i)) {
                     // is there already a player playing this input device

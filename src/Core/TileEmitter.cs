@@ -3,8 +3,8 @@
  * static pool: Create takes one from the pool and places it on a 32-pixel cell, Update counts each
  * one down and drops a tile into its cell when the next cell along is empty, and Draw renders the
  * emitted tile type, a glow and the remaining stock. Init empties the pool and must run before a
- * level builds its emitters. The countdown is held while the level start message or the guide
- * panel is open, so emitters stay idle until play begins.
+ * level builds its emitters. The countdown and the release are held while the level start message
+ * or the guide panel is open, so emitters stay idle until play begins.
  */
 using System;
 using Microsoft.Xna.Framework;
@@ -167,10 +167,11 @@ namespace FTD.Core
                        b.Position + pos, vv, rotation, 0, 150, -1.5f);
                  }
 
-                // The countdown only runs while stock remains and the next cell is clear. While
-                // that cell is occupied the countdown is neither lowered nor reset, so it resumes
-                // where it stopped.
-                if (b.Stock > 0 && !Board.TileInCell(b.CellClearingX, b.CellClearingY))
+                // The countdown and the release only run while stock remains, the next cell is
+                // clear and neither the level start message nor the guide panel is open. While
+                // held the countdown is neither lowered nor reset, so it resumes where it stopped.
+                if (b.Stock > 0 && !Board.TileInCell(b.CellClearingX, b.CellClearingY)
+                    && !SystemState.LevelStartMessageActive && !Overlay.GuideDetailsOpen)
                 {
                     // Because Countdown starts at Delay, a delay of 3 releases on the fourth
                     // eligible update (3, 2, 1, 0). A delay of 0 releases on every update in which
@@ -210,7 +211,7 @@ namespace FTD.Core
                                Rand.Range(0.01f, 0.05f), 0, 0);
                         }
                     }
-                    else if (!SystemState.LevelStartMessageActive && !Overlay.GuideDetailsOpen)
+                    else
                     {
                         b.Countdown--;
                     }
@@ -265,7 +266,7 @@ namespace FTD.Core
                     continue;
 
                 batch.Draw(TileEmitter.MasterTextures[0],
-                   b.Position + Board.GridOffset, null, new Color(255, 255, 255, 155), 0, b.Center, 1, SpriteEffects.None, 0);
+                   b.Position + Board.GridOffset, null, new Color(255, 255, 255, 155), 0, b.CentreGlow, 1, SpriteEffects.None, 0);
             }
             batch.End();
 

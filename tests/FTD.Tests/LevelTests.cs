@@ -251,6 +251,10 @@ namespace FTD.Tests
                 h.Place(30, 8, "Y", MyPlayerIndex.Two);
                 Assert.Equal(Tile.TileDirection.Up, Board.CellHasDirector(30, 8));
                 Assert.Equal(Tile.TileDirection.None, Board.CellHasDirector(5, 5));
+
+                h.Play("disconnect 2\n1\nconnect 4\n1 4:Start\n1");
+                Assert.True(Player.PlayerActive(MyPlayerIndex.Two, out pad));
+                Assert.Equal(PlayerIndex.Four, pad);
             }
         }
 

@@ -93,8 +93,10 @@ namespace FTD.Tests
 
                 Board.RemoveTileFromCell(6, 5, true);
                 SystemState.LevelStartMessageActive = true;
+                TileEmitter quick = Board.CreateEmitterInCell(5, 9, Tile.TileDirection.Right, 0, 1, Tile.TileTypes.Blue);
                 Run(10);
                 Assert.Equal(3, emitter.Countdown);
+                Assert.Equal(1, quick.Stock);
                 SystemState.LevelStartMessageActive = false;
                 Run(3);
                 Assert.Equal(2, emitter.Stock);
