@@ -19,11 +19,14 @@ namespace FTD.Utility
         {
             if (myGameState.Device != null)
             {
+                StorageContainer container = null;
+                BinaryWriter stateFile = null;
+
                 try
                 {
-                    StorageContainer container = myGameState.Device.OpenContainer("FTD");
+                    container = myGameState.Device.OpenContainer("FTD");
                     string filePath = Path.Combine(container.Path, "gamestate.sav");
-                    BinaryWriter stateFile = new BinaryWriter(File.Create(filePath));
+                    stateFile = new BinaryWriter(File.Create(filePath));
 
                     stateFile.Write(_fileHeaderMarker);
                     stateFile.Write(Data.LevelData.Levels.Count);
@@ -50,6 +53,11 @@ namespace FTD.Utility
                 }
                 catch
                 {
+                    // A save that fails part way closes its file and container too.
+                    if (stateFile != null)
+                        stateFile.Close();
+                    if (container != null)
+                        container.Dispose();
                     Core.SystemState.ShowMessage("Error", "Failed to save your game settings. Your memory device may have been unplugged.");
                 }
             }
@@ -60,11 +68,12 @@ namespace FTD.Utility
 			if (myGameState.Device != null)
 			{
 				Core.Level.ResetAllLevelStates();
+				StorageContainer container = null;
 				BinaryReader stateFile = null;
 
 				try
 				{
-					StorageContainer container = myGameState.Device.OpenContainer("FTD");
+					container = myGameState.Device.OpenContainer("FTD");
 					string filePath = Path.Combine(container.Path, "gamestate.sav");
 					if (File.Exists(filePath))
 					{
@@ -116,9 +125,12 @@ namespace FTD.Utility
 				}
 				catch
 				{
-					// A file that failed to read is closed too, or it would stay open and stop every save.
+					// A file that failed to read is closed too, or it would stay open and stop every
+					// save; so is its container.
 					if (stateFile != null)
 						stateFile.Close();
+					if (container != null)
+						container.Dispose();
 					Core.Level.ResetAllLevelStates();
 					Core.SystemState.ShowMessage("Error", "Failed to load your game settings. Your memory device may have been unplugged.");
 				}

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the XNA Framework 3.1 host, not the real framework: the one storage device. A
  * container is a real folder <root>/<name>, made on open, where root is the folder that the
- * environment variable XNA_STORAGE names, else "storage" in the working folder.
+ * environment variable XNA_STORAGE names, else "storage" in the working folder; opening and
+ * closing a container are printed.
  */
 using System;
 using System.IO;
@@ -40,6 +41,7 @@ namespace Microsoft.Xna.Framework.Storage
 
         public void Dispose()
         {
+            Host.Print("container closed: " + Path);
         }
     }
 }

@@ -72,6 +72,8 @@ namespace FTD.Tests
                 h.ToMainMenu();
                 h.Play("guide 0\n1\n" + Harness.Up + "\n1 A\n1\n1 A\n2");
                 Assert.Contains("message box \"Error\": Failed to load", h.Output);
+                Assert.Equal(2, h.Output.Split("container opened").Length - 1);
+                Assert.Equal(2, h.Output.Split("container closed").Length - 1);
                 Assert.DoesNotContain("Failed to save", h.Output);
                 Assert.Equal(length, File.ReadAllBytes(h.SavePath).Length);
             }
