@@ -684,7 +684,7 @@ namespace FTD
                                 SystemState.GameState = SystemState.GameStates.MainMenu;
 
                                 // start the menu the begins with text flying in
-                                Menus.ShowMenu(0);
+                                Menus.ShowMenu((int)Menus.MenuNames.MainMenu);
                             }
 
                             // One shock-wave particle is created at a random point on the 1280×720
@@ -707,10 +707,10 @@ namespace FTD
                             // frame.
                             if (!Input.AnyPadConnected)
                             {
-                                // Menu 7 is shown together with the LevelMenu state, which Draw
-                                // paints over the frozen level.
+                                // The pause menu is shown together with the LevelMenu state, which
+                                // Draw paints over the frozen level.
                                 SystemState.GameState = SystemState.GameStates.LevelMenu;
-                                Menus.ShowMenu(7);
+                                Menus.ShowMenu((int)Menus.MenuNames.PauseMenu);
                             }
                             else
                             {

@@ -273,7 +273,7 @@ namespace FTD.Core
             
             MenuDefs[8] = new Menu();
             MenuDefs[8].MenuName = "Settings";
-            MenuDefs[8].BackMenu = 0;
+            MenuDefs[8].BackMenu = (int)MenuNames.MainMenu;
             MenuDefs[8].CreateItems(3);
             
             MenuDefs[8].Items[0].ItemName = "Change Storage Device";
@@ -294,7 +294,7 @@ namespace FTD.Core
             
             MenuDefs[9] = new Menu();
             MenuDefs[9].MenuName = "Are you sure?";
-            MenuDefs[9].BackMenu = 0;
+            MenuDefs[9].BackMenu = (int)MenuNames.MainMenu;
             MenuDefs[9].CreateItems(2);
             
             // Yes starts the save-and-exit sequence; No and Back both return to the main menu.
@@ -303,13 +303,13 @@ namespace FTD.Core
             
             MenuDefs[9].Items[1].ItemName = "No";
             MenuDefs[9].Items[1].Action = MenuItemActions.Navigate;
-            MenuDefs[9].Items[1].ActionData = 0;
+            MenuDefs[9].Items[1].ActionData = (int)MenuNames.MainMenu;
 
             // == Quit to Overall Menu ==============================
             
             MenuDefs[10] = new Menu();
             MenuDefs[10].MenuName = "Are you sure?";
-            MenuDefs[10].BackMenu = 7;
+            MenuDefs[10].BackMenu = (int)MenuNames.PauseMenu;
             MenuDefs[10].CreateItems(2);
             
             // Yes wipes out and returns to the title screen; No and Back return to the pause menu.
@@ -318,33 +318,33 @@ namespace FTD.Core
             
             MenuDefs[10].Items[1].ItemName = "No";
             MenuDefs[10].Items[1].Action = MenuItemActions.Navigate;
-            MenuDefs[10].Items[1].ActionData = 7;
+            MenuDefs[10].Items[1].ActionData = (int)MenuNames.PauseMenu;
 
             // == In-Level Map Editor ==============================
             
-            MenuDefs[11] = new Menu();
+            MenuDefs[(int)MenuNames.EditorMenu] = new Menu();
             // Has no BackMenu, so Back follows the same rule as on the pause menu.
-            MenuDefs[11].MenuName = "Level Edit";
-            MenuDefs[11].CreateItems(3);
+            MenuDefs[(int)MenuNames.EditorMenu].MenuName = "Level Edit";
+            MenuDefs[(int)MenuNames.EditorMenu].CreateItems(3);
             
-            MenuDefs[11].Items[0].ItemName = "Save All";
-            MenuDefs[11].Items[0].Action = MenuItemActions.SaveAllLevels;
+            MenuDefs[(int)MenuNames.EditorMenu].Items[0].ItemName = "Save All";
+            MenuDefs[(int)MenuNames.EditorMenu].Items[0].Action = MenuItemActions.SaveAllLevels;
 
-            MenuDefs[11].Items[1].ItemName = "Quit to Title Screen";
-            MenuDefs[11].Items[1].Action = MenuItemActions.ExitLevel;
+            MenuDefs[(int)MenuNames.EditorMenu].Items[1].ItemName = "Quit to Title Screen";
+            MenuDefs[(int)MenuNames.EditorMenu].Items[1].Action = MenuItemActions.ExitLevel;
             
-            MenuDefs[11].Items[2].ItemName = "Continue";
-            MenuDefs[11].Items[2].Action = MenuItemActions.LeaveMenu;
+            MenuDefs[(int)MenuNames.EditorMenu].Items[2].ItemName = "Continue";
+            MenuDefs[(int)MenuNames.EditorMenu].Items[2].Action = MenuItemActions.LeaveMenu;
 
             // == Credits Menu ==============================
             
-            MenuDefs[12] = new Menu();
-            MenuDefs[12].MenuName = "Credits";
-            MenuDefs[12].BackMenu = 0;
+            MenuDefs[(int)MenuNames.CreditsMenu] = new Menu();
+            MenuDefs[(int)MenuNames.CreditsMenu].MenuName = "Credits";
+            MenuDefs[(int)MenuNames.CreditsMenu].BackMenu = (int)MenuNames.MainMenu;
             // A single blank item with Action None keeps SelectedItem 0 valid for ShowMenu and
             // Update. Select here only plays the select sound, and DrawMenus draws the credits
             // text directly.
-            MenuDefs[12].CreateItems(1);
+            MenuDefs[(int)MenuNames.CreditsMenu].CreateItems(1);
         }
 
         /// <summary>
@@ -490,7 +490,7 @@ namespace FTD.Core
                 {
 					menuHelpText = _menuHelpInGame;
                 }
-                else if (_currMenu > 0)
+                else if (_currMenu > (int)MenuNames.MainMenu)
                 {
 					menuHelpText = _menuHelpSubMenu;
 				}
@@ -600,7 +600,7 @@ namespace FTD.Core
             
             if (SystemState.TrialMode)
             {
-				MenuDefs[0].Items[3].Visible = true;
+				MenuDefs[(int)MenuNames.MainMenu].Items[3].Visible = true;
 			}
 			else
 			{
@@ -608,15 +608,15 @@ namespace FTD.Core
 				// If that entry is selected on the main menu, the selection moves up to Credits
 				// before the entry is hidden, because Select reads Items[SelectedItem] without
 				// checking visibility.
-				if (MenuDefs[0].Items[3].Visible)
+				if (MenuDefs[(int)MenuNames.MainMenu].Items[3].Visible)
 				{
 					// Just changed over so check if the selected item it this one and if so move away from it.
-					if (_currMenu == 0 && MenuDefs[_currMenu].SelectedItem == 3)
+					if (_currMenu == (int)MenuNames.MainMenu && MenuDefs[_currMenu].SelectedItem == 3)
 					{
 						MoveMenuItem(_currMenu, -1);
 					}
 				}
-				MenuDefs[0].Items[3].Visible = false;
+				MenuDefs[(int)MenuNames.MainMenu].Items[3].Visible = false;
 			}
 
             if (_levelToStart > -1)

@@ -174,12 +174,12 @@ namespace FTD.Core {
 
                         // display the menu
                         if (Input.ButtonHit((PlayerIndex)p.InputIndex, NavButtons.Start)) {
-                            // Start opens menu 11 while editing a level and menu 7 otherwise, and
-                            // both switch the game to the LevelMenu state.
+                            // Start opens the editor menu while editing a level and the pause menu
+                            // otherwise, and both switch the game to the LevelMenu state.
                             if (SystemState.GameState == SystemState.GameStates.EditingLevel)
-                                Menus.ShowMenu(11);
+                                Menus.ShowMenu((int)Menus.MenuNames.EditorMenu);
                             else
-                                Menus.ShowMenu(7);
+                                Menus.ShowMenu((int)Menus.MenuNames.PauseMenu);
 
                             SystemState.GameState = SystemState.GameStates.LevelMenu;
                         }
