@@ -975,12 +975,12 @@ namespace FTD
                     // are drawn in its place.
                     if (SystemState.GameState == SystemState.GameStates.TitleScreen)
                     {
-                        string os1 = "Press START to play";
+                        string prompt = "Press START to play";
                         // Centered at y 450 using the measured string width; for example a width
                         // of 300 gives x (1280 − 300) / 2 = 490, and the alpha comes from the
                         // flip-flop animation.
-                        Overlay.MainFont.DrawString((GraphicsHelper.ScreenWidth - Overlay.MainFont.MeasureString(os1)) / 2, 450, new Color((byte)255, (byte)255, (byte)255, (byte)_pressStartAnim.CurrentFrame),
-                            os1, "");
+                        Overlay.MainFont.DrawString((GraphicsHelper.ScreenWidth - Overlay.MainFont.MeasureString(prompt)) / 2, 450, new Color((byte)255, (byte)255, (byte)255, (byte)_pressStartAnim.CurrentFrame),
+                            prompt, "");
                         // Stepped only here, so the prompt's pulse freezes whenever the title
                         // screen is not being drawn.
                         _pressStartAnim.Update();

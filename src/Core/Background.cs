@@ -139,11 +139,11 @@ namespace FTD.Core {
                     y = Rand.Range(0, 720);
                 }
 
-                Vector2 find = new Vector2(x, y);
+                Vector2 position = new Vector2(x, y);
                 // Dividing by 100 scales the speeds, so 150 becomes 1.5 and −200 becomes −2.
-                Vector2 fv = new Vector2(xSpeed / 100, ySpeed / 100);
+                Vector2 velocity = new Vector2(xSpeed / 100, ySpeed / 100);
 
-                Particle.Create(ShapeTextures[0], ParticleLayerType.Background, find, fv, 0.0f, -1.0f + (float)Rand.rndGen.NextDouble(), Rand.Range(8.0f, 12.0f), -0.01f, Rand.Range(0.5f, 1.5f), 0.0f);
+                Particle.Create(ShapeTextures[0], ParticleLayerType.Background, position, velocity, 0.0f, -1.0f + (float)Rand.rndGen.NextDouble(), Rand.Range(8.0f, 12.0f), -0.01f, Rand.Range(0.5f, 1.5f), 0.0f);
             }
         }
     }

@@ -184,11 +184,11 @@ namespace FTD.Core
                 // If there is no director
                 if (_board[cellX, cellY].Director == null)
                 {
-                    Director tile = Director.Create(cellX, cellY, direction, colour);
-                    _board[cellX, cellY].Director = tile;
+                    Director director = Director.Create(cellX, cellY, direction, colour);
+                    _board[cellX, cellY].Director = director;
 
                     Audio.PlaySound(Audio.SoundNames.PlaceDirector);
-                    return tile;
+                    return director;
                 }
                 // if the director is different, change it
                 else if (_board[cellX, cellY].Director.Direction != direction)

@@ -214,16 +214,16 @@ namespace FTD.Core
 			{
 				if((DateTime.Now - Level._lastAllLevelsCompleteCheck).TotalSeconds > 2.0)
 				{
-					bool flag = false;
+					bool anyIncomplete = false;
 					foreach(LevelInfo l in LevelData.Levels)
 					{
 						if(l.Completed == false)
 						{
-							flag = true;
+							anyIncomplete = true;
 							break;
 						}
 					}
-					if(flag == false)
+					if(anyIncomplete == false)
 					{
 						Settings.myGameState.GameComplete = true;
 						SystemState.ShowMessage("The Epilogue", "Congratulations!\n\nYou've completed all the chapters and truly are a puzzle champion.\n\nWe'd love to give you lots of gamer points and achievements but we're just not allowed :(\n\nBe sure to check out garvozo.com for more great games.", false);
@@ -247,15 +247,15 @@ namespace FTD.Core
 		}
 		public static int LevelsInChapter(int chapter)
 		{
-			int num = 0;
+			int count = 0;
 			foreach(LevelInfo l in LevelData.Levels)
 			{
 				if(l.Chapter == chapter)
 				{
-					num++;
+					count++;
 				}
 			}
-			return num;
+			return count;
 		}
 	}
 }

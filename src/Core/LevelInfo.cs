@@ -63,28 +63,27 @@ namespace FTD.Core
 		{
 			// The target cell's index: for example, x=2, y=1 gives 40. The loop then counts cells,
 			// not characters, and jumps past each X(...) group by moving to its closing bracket.
-			int num = y * 38 + x;
+			int cellIndex = y * 38 + x;
 			int i = 0;
-			int num2 = 0;
-			while(i < num)
+			int layoutIndex = 0;
+			while(i < cellIndex)
 			{
-				if(this.Layout[num2] == 'X')
+				if(this.Layout[layoutIndex] == 'X')
 				{
-					int num3 = this.Layout.IndexOf(')', num2);
-					num2 = num3;
+					layoutIndex = this.Layout.IndexOf(')', layoutIndex);
 				}
 				i++;
-				num2++;
+				layoutIndex++;
 			}
 			// If the target cell is an emitter, its whole bracketed group is replaced. Otherwise
 			// only the one character is replaced.
-			if(this.Layout[num2] == 'X')
+			if(this.Layout[layoutIndex] == 'X')
 			{
-				int num4 = this.Layout.IndexOf(')', num2);
-				this.Layout = this.Layout.Substring(0, num2) + value + this.Layout.Substring(num4 + 1);
+				int closeBracket = this.Layout.IndexOf(')', layoutIndex);
+				this.Layout = this.Layout.Substring(0, layoutIndex) + value + this.Layout.Substring(closeBracket + 1);
 				return;
 			}
-			this.Layout = this.Layout.Substring(0, num2) + value + this.Layout.Substring(num2 + 1);
+			this.Layout = this.Layout.Substring(0, layoutIndex) + value + this.Layout.Substring(layoutIndex + 1);
 		}
 	}
 }

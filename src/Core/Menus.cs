@@ -563,17 +563,17 @@ namespace FTD.Core
                             
                         case MenuItemDrawTypes.ToggleSetting:
                             // Shows ON for any setting ID other than 1 or 2.
-                            bool b = true;
+                            bool settingOn = true;
                             switch (item.ActionData)
                             {
                                 case 1:
-                                    b = Settings.myGameState.Vibration;
+                                    settingOn = Settings.myGameState.Vibration;
                                     break;
                                 case 2:
-                                    b = Settings.myGameState.Music;
+                                    settingOn = Settings.myGameState.Music;
                                     break;
                             }
-                            Overlay.MainFont.DrawString(_menuLeftX + _menuMaxWidth, drawY, c, b ? "ON" : "OFF");
+                            Overlay.MainFont.DrawString(_menuLeftX + _menuMaxWidth, drawY, c, settingOn ? "ON" : "OFF");
                             break;
                     }
                     drawY += Overlay.MainFont.LineHeight + _menuSpacing;

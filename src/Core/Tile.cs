@@ -181,7 +181,7 @@ namespace FTD.Core
             {
                 case TileState.Created: SetDestination(); break;
                 case TileState.Moving: ProcessStateMoving(); break;
-                case TileState.Exploding: ProcessStateExpoding(); break;
+                case TileState.Exploding: ProcessStateExploding(); break;
             }
             if (Anim != null)
             {
@@ -247,7 +247,7 @@ namespace FTD.Core
             }
         }
 
-        private void ProcessStateExpoding()
+        private void ProcessStateExploding()
         {
             if (ExplosionDelay == 0)
             {

@@ -56,7 +56,7 @@ namespace FTD.Core
         /// </summary>
         public int DirectionDelay;
         public Tile.TileDirection Direction;
-        public Tile.TileTypes TileType2Emit;
+        public Tile.TileTypes TileTypeToEmit;
         public float Rotation;
         public static Texture2D[] MasterTextures = new Texture2D[] { null };
         #endregion
@@ -83,7 +83,7 @@ namespace FTD.Core
             b.Countdown = delay;
             b.Delay = delay;
             b.Stock = stock;
-            b.TileType2Emit = tileType;
+            b.TileTypeToEmit = tileType;
             b.DirectionDelay = 0;
             b.Direction = direction;
             b.Position = Vector2.Zero;
@@ -136,7 +136,7 @@ namespace FTD.Core
                     b.DirectionDelay = 30;
 
                     Vector2 pos = new Vector2(0, 0);
-                    Vector2 vv = new Vector2(0, 0);
+                    Vector2 drift = new Vector2(0, 0);
                     float rotation = 0;
                     // Both the particle's offset and its drift point the way tiles travel: 5
                     // pixels out and 0.5 per update along that axis.
@@ -145,26 +145,26 @@ namespace FTD.Core
                         case Tile.TileDirection.Up:
                             rotation = -90;
                             pos.Y -= 5f;
-                            vv.Y -= 0.5f;
+                            drift.Y -= 0.5f;
                             break;
                         case Tile.TileDirection.Down:
                             rotation = 90;
                             pos.Y += 5f;
-                            vv.Y += 0.5f;
+                            drift.Y += 0.5f;
                             break;
                         case Tile.TileDirection.Left:
                             rotation = -180;
                             pos.X -= 5f;
-                            vv.X -= 0.5f;
+                            drift.X -= 0.5f;
                             break;
                         case Tile.TileDirection.Right:
                             pos.X += 5f;
-                            vv.X += 0.5f;
+                            drift.X += 0.5f;
                             break;
                     }
 
                     Particle.Create(Director.MasterTextures[0], ParticleLayerType.Background,
-                       b.Position + pos, vv, rotation, 0, 150, -1.5f);
+                       b.Position + pos, drift, rotation, 0, 150, -1.5f);
                  }
 
                 // The countdown and the release only run while stock remains, the next cell is
@@ -180,7 +180,7 @@ namespace FTD.Core
                     {
                         b.Countdown = b.Delay;
                         b.Stock--;
-                        Board.CreateTileInCell(b.CellX, b.CellY, b.Direction, b.TileType2Emit);
+                        Board.CreateTileInCell(b.CellX, b.CellY, b.Direction, b.TileTypeToEmit);
 
                         //- Play sound -//
                         Audio.PlaySound(Audio.SoundNames.TileRelease);
@@ -189,25 +189,25 @@ namespace FTD.Core
                         // direction.
                         for (int ii = 0; ii < 30; ii++)
                         {
-                            Vector2 mv = new Vector2();
+                            Vector2 velocity = new Vector2();
                             switch (b.Direction)
                             {
                                 case Tile.TileDirection.Up:
-                                    mv = new Vector2(Rand.Range(-0.5f, 0.5f), Rand.Range(-0.3f, -0.8f));
+                                    velocity = new Vector2(Rand.Range(-0.5f, 0.5f), Rand.Range(-0.3f, -0.8f));
                                     break;
                                 case Tile.TileDirection.Down:
-                                    mv = new Vector2(Rand.Range(-0.5f, 0.5f), Rand.Range(0.3f, 0.8f));
+                                    velocity = new Vector2(Rand.Range(-0.5f, 0.5f), Rand.Range(0.3f, 0.8f));
                                     break;
                                 case Tile.TileDirection.Left:
-                                    mv = new Vector2(Rand.Range(-0.3f, -0.8f), Rand.Range(-0.5f, 0.5f));
+                                    velocity = new Vector2(Rand.Range(-0.3f, -0.8f), Rand.Range(-0.5f, 0.5f));
                                     break;
                                 case Tile.TileDirection.Right:
-                                    mv = new Vector2(Rand.Range(0.3f, 0.8f), Rand.Range(-0.5f, 0.5f));
+                                    velocity = new Vector2(Rand.Range(0.3f, 0.8f), Rand.Range(-0.5f, 0.5f));
                                     break;
                             }
 
                             Particle.Create(Background.ShapeTextures[0],
-                               ParticleLayerType.Tiles, b.Position, mv, 0, 4, 600, 200, -2,
+                               ParticleLayerType.Tiles, b.Position, velocity, 0, 4, 600, 200, -2,
                                Rand.Range(0.01f, 0.05f), 0, 0);
                         }
                     }
@@ -231,7 +231,7 @@ namespace FTD.Core
             get
             {
                 for (int i = 0; i < _emitters.ValidCount; i++)
-                    if (_emitters[i].TileType2Emit == Tile.TileTypes.Bomb && _emitters[i].Stock > 0)
+                    if (_emitters[i].TileTypeToEmit == Tile.TileTypes.Bomb && _emitters[i].Stock > 0)
                         return true;
 
                 return false;
@@ -252,7 +252,7 @@ namespace FTD.Core
                 if (!b.Valid)
                     continue;
 
-                batch.Draw(Tile.MasterTextures[(int)Tile.TextureFromTileType(b.TileType2Emit)],
+                batch.Draw(Tile.MasterTextures[(int)Tile.TextureFromTileType(b.TileTypeToEmit)],
                    b.Position + Board.GridOffset, null, new Color(255, 255, 255, 255), 0, b.Center, 1, SpriteEffects.None, 0);
             }
             batch.End();
@@ -287,8 +287,8 @@ namespace FTD.Core
                 y -= 9;
 
                 // The green channel changes on every draw, so the digits flicker.
-                byte ff = (byte)(210 + Rand.Range(0, 45));
-                Overlay.MainFont.DrawString(x, y, new Color(0, ff, 0, 250), str, "");
+                byte green = (byte)(210 + Rand.Range(0, 45));
+                Overlay.MainFont.DrawString(x, y, new Color(0, green, 0, 250), str, "");
             }
         }
         #endregion

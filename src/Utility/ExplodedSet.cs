@@ -41,11 +41,11 @@ namespace FTD.Utility
                 for (int x = 0; x < FullWidth; x += w)
                 {
                     Vector2 pos = new Vector2(x, y);
-                    float velx = Rand.Range(2, 15);
-                    float vely = -velx;
+                    float angleVelocity = Rand.Range(2, 15);
+                    float opacityVelocity = -angleVelocity;
                     float scaled = Rand.Range(0.0f, 0.4f);
                     float scaledDelta = -Rand.Range(0.01f, 0.05f);
-                    Vector2 scaleVector = new Vector2(Rand.SlideRange(0.3f, 1.2f),Rand.SlideRange(0.3f, 1.2f));
+                    Vector2 velocity = new Vector2(Rand.SlideRange(0.3f, 1.2f),Rand.SlideRange(0.3f, 1.2f));
 
                     Vector2 addExtra = Vector2.Zero;
                     float extra = 2.0f;
@@ -66,11 +66,11 @@ namespace FTD.Utility
                     }
                     Particle.Create(MasterTextures[Index], ParticleLayerType.Tiles , 
                         startPosition + pos - _offset,
-                        scaleVector + addExtra,
+                        velocity + addExtra,
                         0.0f,
-                        velx,
+                        angleVelocity,
                         255.0f,
-                        vely,
+                        opacityVelocity,
                         1.0f + scaled, scaledDelta);
                     Index++;
                 }
