@@ -932,7 +932,7 @@ namespace FTD
                     spriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteBlendMode.AlphaBlend);
                     // The x position comes from the slide animation, starting at 350 and ending at
                     // (1280 − logo width) / 2; a 400-pixel-wide logo, for example, ends at x 440.
-                    spriteBatch.Draw(GarvozoLogo, new Vector2(_garvozoLogoSlideIn.CurrentFrame, 200), new Color((byte)255, (byte)255, (byte)255, (byte)_garvozoLogoFader.CurrentFrame));
+                    spriteBatch.Draw(GarvozoLogo, new Vector2(_garvozoLogoSlideIn.CurrentFrame, 200), new Color(255, 255, 255, (byte)_garvozoLogoFader.CurrentFrame));
 
                     spriteBatch.End();
 
@@ -964,11 +964,11 @@ namespace FTD
                     spriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteBlendMode.AlphaBlend);
                     // Centered horizontally at y 50 with full opacity; a 600-pixel-wide logo, for
                     // example, is drawn at x 340.
-                    spriteBatch.Draw(FTDLogo, new Vector2((GraphicsHelper.ScreenWidth - FTDLogo.Width) / 2, 50), new Color((byte)255, (byte)255, (byte)255, (byte)255));
+                    spriteBatch.Draw(FTDLogo, new Vector2((GraphicsHelper.ScreenWidth - FTDLogo.Width) / 2, 50), new Color(255, 255, 255, 255));
                     spriteBatch.End();
 
                     // copyright message
-                    Overlay.MainFont.DrawString((GraphicsHelper.ScreenWidth - Overlay.MainFont.MeasureString(_copyrightMessage)) / 2, GraphicsHelper.ScreenHeight - 60, new Color((byte)255, (byte)255, (byte)255, (byte)50),
+                    Overlay.MainFont.DrawString((GraphicsHelper.ScreenWidth - Overlay.MainFont.MeasureString(_copyrightMessage)) / 2, GraphicsHelper.ScreenHeight - 60, new Color(255, 255, 255, 50),
                         _copyrightMessage, "");
 
                     // On the title screen the pulsing prompt is drawn; in the main menu the menus
@@ -979,7 +979,7 @@ namespace FTD
                         // Centered at y 450 using the measured string width; for example a width
                         // of 300 gives x (1280 − 300) / 2 = 490, and the alpha comes from the
                         // flip-flop animation.
-                        Overlay.MainFont.DrawString((GraphicsHelper.ScreenWidth - Overlay.MainFont.MeasureString(prompt)) / 2, 450, new Color((byte)255, (byte)255, (byte)255, (byte)_pressStartAnim.CurrentFrame),
+                        Overlay.MainFont.DrawString((GraphicsHelper.ScreenWidth - Overlay.MainFont.MeasureString(prompt)) / 2, 450, new Color(255, 255, 255, (byte)_pressStartAnim.CurrentFrame),
                             prompt, "");
                         // Stepped only here, so the prompt's pulse freezes whenever the title
                         // screen is not being drawn.

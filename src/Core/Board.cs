@@ -81,7 +81,7 @@ namespace FTD.Core
                         string[] split = layout.Substring(i + 2, closeBraceI - (i + 2)).Split(',');
 
                         // The tile type needs -1 to make it 0 based.
-                        TileEmitter emitter = CreateEmitterInCell(cellX + 1, cellY + 1, (Tile.TileDirection)(int.Parse(split[0])), int.Parse(split[2]), int.Parse(split[3]), (Tile.TileTypes)(int.Parse(split[1]) - 1));
+                        CreateEmitterInCell(cellX + 1, cellY + 1, (Tile.TileDirection)(int.Parse(split[0])), int.Parse(split[2]), int.Parse(split[3]), (Tile.TileTypes)(int.Parse(split[1]) - 1));
 
                         // Skip to end of emitter instructions
                         i = closeBraceI;

@@ -790,8 +790,7 @@ namespace FTD.Core
 		private static void LevelStartCompleted(IAsyncResult result)
 		{
 			CloseMenu();
-            bool editing = false;
-            Level.StartLevel(_levelToStart, editing);
+            Level.StartLevel(_levelToStart, false);
             _levelToStart = -1;
 		}
         

@@ -106,7 +106,7 @@ namespace FTD.Core
 
                 if (_flashOn == true)
                 {
-                    MainFont.DrawString(x, 40, drawColour, timeString, new object[0]);
+                    MainFont.DrawString(x, 40, drawColour, timeString);
                 }
 
                 //draw call to action messages
@@ -121,7 +121,7 @@ namespace FTD.Core
 
                 if (Player.AllPlayersActive == false)
                 {
-                    MainFont.DrawString(950, 40, new Color(0, 143, 255, (byte)_joinAnim.CurrentFrame), "Press Start to Join", new object[0]);
+                    MainFont.DrawString(950, 40, new Color(0, 143, 255, (byte)_joinAnim.CurrentFrame), "Press Start to Join");
                 }
 
                 if (SystemState.GameState == SystemState.GameStates.PlayingLevel)
@@ -207,12 +207,12 @@ namespace FTD.Core
 
             spriteBatch.End();
 
-            MainFontLarge.DrawString(CentreTextH(Data.GuideData.Levels[GuideDetailsIndex].Header, MainFontLarge), drawYPos + 10, Color.Green, Data.GuideData.Levels[GuideDetailsIndex].Header, new object[0]);
-            MainFont.DrawString(CentreTextH(Data.GuideData.Levels[GuideDetailsIndex].Message), drawYPos + 60, Color.White, Data.GuideData.Levels[GuideDetailsIndex].Message, new object[0]);
+            MainFontLarge.DrawString(CentreTextH(Data.GuideData.Levels[GuideDetailsIndex].Header, MainFontLarge), drawYPos + 10, Color.Green, Data.GuideData.Levels[GuideDetailsIndex].Header);
+            MainFont.DrawString(CentreTextH(Data.GuideData.Levels[GuideDetailsIndex].Message), drawYPos + 60, Color.White, Data.GuideData.Levels[GuideDetailsIndex].Message);
 
             if (GuideDetailsHoldButton == 0)
             {
-                MainFont.DrawString(RightJustifyText(GuideDetailsClose) - 80, drawYPos + 100, Color.White, GuideDetailsClose, new object[0]);
+                MainFont.DrawString(RightJustifyText(GuideDetailsClose) - 80, drawYPos + 100, Color.White, GuideDetailsClose);
             }
         }
 
@@ -223,7 +223,7 @@ namespace FTD.Core
             factor = 5.0f - factor;
 
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
-            spriteBatch.Draw(StartLevelImages[StartLevelMessagePhase], new Vector2(FTD.Utility.GraphicsHelper.ScreenHalfWidth,FTD.Utility.GraphicsHelper.ScreenHalfHeight), null, new Color(255, 255, 255, (byte)_startLevelMessageFadeIn.CurrentFrame), 0, new Vector2( StartLevelImages[StartLevelMessagePhase].Width/2, StartLevelImages[StartLevelMessagePhase].Height/2 ), factor, SpriteEffects.None, default( float ) ); 
+            spriteBatch.Draw(StartLevelImages[StartLevelMessagePhase], new Vector2(FTD.Utility.GraphicsHelper.ScreenHalfWidth,FTD.Utility.GraphicsHelper.ScreenHalfHeight), null, new Color(255, 255, 255, (byte)_startLevelMessageFadeIn.CurrentFrame), 0, new Vector2( StartLevelImages[StartLevelMessagePhase].Width/2, StartLevelImages[StartLevelMessagePhase].Height/2 ), factor, SpriteEffects.None, 0); 
             spriteBatch.End();
         }
 
@@ -242,31 +242,31 @@ namespace FTD.Core
             switch(Level.EndOfLevelReason)
             {
                 case Level.EndOfLevelType.LevelComplete:
-                    MainFontLarge.DrawString(CentreTextH(_messageHeadingLevelComplete, MainFontLarge), drawYPos + 10, Color.White, _messageHeadingLevelComplete, new object[0]);
-                    MainFont.DrawString(CentreTextH(_messageComplete), drawYPos + 60, Color.White, _messageComplete, new object[0]);
+                    MainFontLarge.DrawString(CentreTextH(_messageHeadingLevelComplete, MainFontLarge), drawYPos + 10, Color.White, _messageHeadingLevelComplete);
+                    MainFont.DrawString(CentreTextH(_messageComplete), drawYPos + 60, Color.White, _messageComplete);
                     guide = _controlGuideLevelComplete;
                 break;
 
                 case Level.EndOfLevelType.LevelFailedOutOfTime:
-                    MainFontLarge.DrawString(CentreTextH(_messageHeadingLevelFailed, MainFontLarge), drawYPos + 10, Color.Red, _messageHeadingLevelFailed, new object[0]);
-                    MainFont.DrawString(CentreTextH(_messageFailedOutOfTime), drawYPos + 60, Color.White, _messageFailedOutOfTime, new object[0]);
+                    MainFontLarge.DrawString(CentreTextH(_messageHeadingLevelFailed, MainFontLarge), drawYPos + 10, Color.Red, _messageHeadingLevelFailed);
+                    MainFont.DrawString(CentreTextH(_messageFailedOutOfTime), drawYPos + 60, Color.White, _messageFailedOutOfTime);
                     guide = _controlGuideLevelFailed;
                 break;
 
                 case Level.EndOfLevelType.LevelFailedLostDronx:
-                    MainFontLarge.DrawString(CentreTextH(_messageHeadingLevelFailed, MainFontLarge), drawYPos + 10, Color.Red, _messageHeadingLevelFailed, new object[0]);
-                    MainFont.DrawString(CentreTextH(_messageFailedZimbu), drawYPos + 60, Color.White, _messageFailedZimbu, new object[0]);
+                    MainFontLarge.DrawString(CentreTextH(_messageHeadingLevelFailed, MainFontLarge), drawYPos + 10, Color.Red, _messageHeadingLevelFailed);
+                    MainFont.DrawString(CentreTextH(_messageFailedZimbu), drawYPos + 60, Color.White, _messageFailedZimbu);
                     guide = _controlGuideLevelFailed;
                 break;
 
                 case Level.EndOfLevelType.LevelFailedNoBombs:
-                    MainFontLarge.DrawString(CentreTextH(_messageHeadingLevelFailed, MainFontLarge), drawYPos + 10, Color.Red, _messageHeadingLevelFailed, new object[0]);
-                    MainFont.DrawString(CentreTextH(_messageFailedNoBombs), drawYPos + 60, Color.White, _messageFailedNoBombs, new object[0]);
+                    MainFontLarge.DrawString(CentreTextH(_messageHeadingLevelFailed, MainFontLarge), drawYPos + 10, Color.Red, _messageHeadingLevelFailed);
+                    MainFont.DrawString(CentreTextH(_messageFailedNoBombs), drawYPos + 60, Color.White, _messageFailedNoBombs);
                     guide = _controlGuideLevelFailed;
                 break;
             }
 
-            MainFont.DrawString(RightJustifyText(guide) - 80, drawYPos + 100, Color.White, guide, new object[0]);
+            MainFont.DrawString(RightJustifyText(guide) - 80, drawYPos + 100, Color.White, guide);
         }
 
         public static int CentreTextH(string text)

@@ -178,7 +178,7 @@ namespace FTD.Core
                     if (p.Layer == layer)
                     {
                         batch.Draw(p.Sprite, p.Position + Core.Board.GridOffset, null, new Color(p.Col.R, p.Col.G, p.Col.B, (byte)(p.Opacity)), p.Rotation,
-                                        p.Centre, p.Scale, SpriteEffects.None, default( float ) );
+                                        p.Centre, p.Scale, SpriteEffects.None, 0);
                     }
                 }
             }

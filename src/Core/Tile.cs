@@ -118,7 +118,7 @@ namespace FTD.Core
             newTile.Stuck = false;
             newTile.StuckTime = 0;
             newTile.Solid = false;
-            newTile.BoltAngle = MathHelper.ToRadians((float)Rand.Range(0, 259));
+            newTile.BoltAngle = MathHelper.ToRadians(Rand.Range(0, 259));
             newTile.State = TileState.Created;
             // setup animation
             newTile.Anim = null;

@@ -283,7 +283,7 @@ namespace FTD.Core
                 int y = (int)(b.Position.Y + Board.GridOffset.Y);
                 // Centres the text in a 32-pixel box whose left edge is 16 pixels left of the
                 // emitter position. For a 14-pixel-wide string, x moves by 9 - 16 = -7.
-                x = (32 - (int)Overlay.MainFont.MeasureString(str, "")) / 2 + x - 16;
+                x = (32 - Overlay.MainFont.MeasureString(str, "")) / 2 + x - 16;
                 y -= 9;
 
                 // The green channel changes on every draw, so the digits flicker.
