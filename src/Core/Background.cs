@@ -106,19 +106,19 @@ namespace FTD.Core {
                 switch (Rand.rndGen.Next(4)) {
                     case 0:     //top
                         y = -50;
-                        x = Rand.rndGen.Next(1280);
+                        x = Rand.rndGen.Next(GraphicsHelper.ScreenWidth);
                         ySpeed = Rand.rndGen.Next(1, 200);
                         xSpeed = Rand.rndGen.Next(-200, 200);
                         break;
                     case 1:     //bottom
                         y = 770;
-                        x = Rand.rndGen.Next(1280);
+                        x = Rand.rndGen.Next(GraphicsHelper.ScreenWidth);
                         ySpeed = Rand.rndGen.Next(-200, -1);
                         xSpeed = Rand.rndGen.Next(-200, 200);
                         break;
                     case 2:     //left
                         x = -50;
-                        y = Rand.rndGen.Next(720);
+                        y = Rand.rndGen.Next(GraphicsHelper.ScreenHeight);
                         ySpeed = Rand.rndGen.Next(-200, 200);
                         xSpeed = Rand.rndGen.Next(1, 200);
                         break;
@@ -126,7 +126,7 @@ namespace FTD.Core {
                         // 1330 is 50 pixels past the right edge of the 1280 × 720 area; the top
                         // and left spawns use −50 and the bottom 770.
                         x = 1330;
-                        y = Rand.rndGen.Next(720);
+                        y = Rand.rndGen.Next(GraphicsHelper.ScreenHeight);
                         ySpeed = Rand.rndGen.Next(-200, 200);
                         xSpeed = Rand.rndGen.Next(-200, -1);
                         break;
@@ -135,8 +135,8 @@ namespace FTD.Core {
                 // Seeded shapes keep the velocity drawn for their edge but move to a random
                 // on-screen point.
                 if (!fromEdges) {
-                    x = Rand.Range(0, 1280);
-                    y = Rand.Range(0, 720);
+                    x = Rand.Range(0, GraphicsHelper.ScreenWidth);
+                    y = Rand.Range(0, GraphicsHelper.ScreenHeight);
                 }
 
                 Vector2 position = new Vector2(x, y);

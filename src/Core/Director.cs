@@ -54,8 +54,8 @@ namespace FTD.Core
             d.Direction = direction;
             d.Position = Vector2.Zero;
             d.Colour = colour;
-            d.Position.X = cellX * 32;
-            d.Position.Y = cellY * 32;
+            d.Position.X = cellX * Tile.TileWidth;
+            d.Position.Y = cellY * Tile.TileHeight;
             d.CellX = cellX;
             d.CellY = cellY;
             d.Anim = new Animation(55, 255, 255, 1, 8, Animation.AnimationStyle.FlipFlop);

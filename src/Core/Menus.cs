@@ -162,7 +162,7 @@ namespace FTD.Core
             // A 1280x300 strip that DrawMenus lays semi-transparently behind the menu text.
             _blackCover = GraphicsHelper.CreateSolidColourTexture(Main.graphics.GraphicsDevice,
                 new Color(0, 0, 0, 255), 
-                1280, 300);
+                GraphicsHelper.ScreenWidth, 300);
             
             // == Main Menu ==============================
             

@@ -51,7 +51,7 @@ namespace FTD.Core
 
         public static void Init()
         {
-            _blackCover = FTD.Utility.GraphicsHelper.CreateSolidColourTexture(Main.graphics.GraphicsDevice, new Color(0,0,0,255), 1280, 150);
+            _blackCover = FTD.Utility.GraphicsHelper.CreateSolidColourTexture(Main.graphics.GraphicsDevice, new Color(0,0,0,255), FTD.Utility.GraphicsHelper.ScreenWidth, 150);
 
             _flashTime = 0;
             _flashOn = true;

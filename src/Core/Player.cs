@@ -93,7 +93,7 @@ namespace FTD.Core {
             p.GridY = cellY;
             p.Rotation = 0.0f;
             // Cells are 32 pixels square, so cell (5, 3) starts the cursor at pixel (160, 96).
-            p.Position = new Vector2(cellX * 32, cellY * 32);
+            p.Position = new Vector2(cellX * Tile.TileWidth, cellY * Tile.TileHeight);
 
             // what colour will the player be?
             switch (index) {
@@ -232,8 +232,8 @@ namespace FTD.Core {
 
             // Truncating the clamped position limits cells to 1..38 across (1247 / 32 = 38.97 →
             // 38) and 1..20 down (671 / 32 = 20.97 → 20).
-            p.GridX = (int)(p.Position.X / 32);
-            p.GridY = (int)(p.Position.Y / 32);
+            p.GridX = (int)(p.Position.X / Tile.TileWidth);
+            p.GridY = (int)(p.Position.Y / Tile.TileHeight);
 
             // no clicking while the level start message is running or the guide desc is open
             if (!SystemState.LevelStartMessageActive && !Overlay.GuideDetailsOpen) {
@@ -275,7 +275,7 @@ namespace FTD.Core {
 
                 if (p.Valid) {
                     if (p.Active) {
-                        Vector2 drawAt = new Vector2(p.GridX * 32, p.GridY * 32) + Board.GridOffset;
+                        Vector2 drawAt = new Vector2(p.GridX * Tile.TileWidth, p.GridY * Tile.TileHeight) + Board.GridOffset;
                         batch.Draw(MasterTextures[1], drawAt, null, _targetColour, p.Rotation, Tile.TileCentre, 1.0f, SpriteEffects.None, 0.0f);
                     }
                 }

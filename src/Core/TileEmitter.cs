@@ -90,8 +90,8 @@ namespace FTD.Core
             b.Center = new Vector2(16, 16);
             b.CentreGlow = new Vector2(24, 24);
             b.Rotation = 0;
-            b.Position.X = cellX * 32;
-            b.Position.Y = cellY * 32;
+            b.Position.X = cellX * Tile.TileWidth;
+            b.Position.Y = cellY * Tile.TileHeight;
 
             // Steps the clearing cell one cell in the emit direction; any other direction leaves
             // it on the emitter's own cell.
