@@ -1,7 +1,7 @@
 namespace FTD.Data
 {
 	/// <summary>
-	/// Defines the XML of fonts to drive the CustomFontRenderer
+	/// Defines the XML of fonts to drive BitmapFont
 	/// </summary>
 	public sealed class FontDefinitions
     {
