@@ -797,23 +797,14 @@ namespace FTD
                                     // start a transition from level to next level
                                     if (Level.EndOfLevelReason == Level.EndOfLevelType.LevelComplete)
                                     {
-                                        // if this was the last level, exit
-                                        if (Level.CurrentLevel == LevelData.Levels.Count - 1)
-                                        {
-                                            // For example, with 20 levels and CurrentLevel 19
-                                            // there is no next level, so Select saves and returns
-                                            // to the title instead of trying to start level 20.
-                                            UnlockNextAndSave();
-                                            Transition.WipeOut(EndOfLevelExitCompleted);
-                                        }
+                                        // onto the next level. UnlockNextAndSave returns false
+                                        // after the last level, so with 20 levels and
+                                        // CurrentLevel 19 Select saves and returns to the title
+                                        // instead of trying to start level 20.
+                                        if (UnlockNextAndSave())
+                                            Transition.WipeOut(EndOfLevelNextCompleted);
                                         else
-                                        {
-                                            // onto the next level
-                                            if (UnlockNextAndSave())
-                                                Transition.WipeOut(EndOfLevelNextCompleted);
-                                            else
-                                                Transition.WipeOut(EndOfLevelExitCompleted);
-                                        }
+                                            Transition.WipeOut(EndOfLevelExitCompleted);
                                     }
                                     else
                                     {
