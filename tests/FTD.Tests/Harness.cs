@@ -27,6 +27,11 @@ namespace FTD.Tests
         /// </summary>
         public const string Down = "1 DPadDown\n1";
         public const string Up = "1 DPadUp\n1";
+        /// <summary>
+        /// From the main menu's first item: up to Quit Game, A, Yes, and the frames that save and
+        /// exit.
+        /// </summary>
+        public const string Quit = Up + "\n1 A\n1\n1 A\n2";
 
         readonly StringWriter _output = new StringWriter();
         readonly TextWriter _console = Console.Out;

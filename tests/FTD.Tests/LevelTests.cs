@@ -274,7 +274,7 @@ namespace FTD.Tests
                 Assert.True(Settings.myGameState.GameComplete);
 
                 Harness.SetField(typeof(Level), "_lastAllLevelsCompleteCheck", DateTime.MinValue);
-                h.Play("2\n" + Harness.Up + "\n1 A\n1\n1 A\n2");
+                h.Play("2\n" + Harness.Quit);
                 Assert.Single(h.Output.Split('\n'), l => l.Contains("message box \"The Epilogue\": "));
                 Assert.True(h.Game.ExitRequested);
             }

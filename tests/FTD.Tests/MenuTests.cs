@@ -125,7 +125,7 @@ namespace FTD.Tests
                 h.Play("1\n1 A\n1");
                 Assert.False(Settings.myGameState.Music);
 
-                h.Play("1 B\n1\n" + Harness.Up + "\n" + Harness.Up + "\n1 A\n1\n1 A\n2");
+                h.Play("1 B\n1\n" + Harness.Up + "\n" + Harness.Quit);
                 Assert.True(h.Game.ExitRequested);
             }
             using (Harness h = new Harness(storage: storage))

@@ -26,7 +26,7 @@ namespace FTD.Tests
                 Level.UnlockLevel(1);
                 Level.UnlockLevel(2);
                 Settings.myGameState.Vibration = false;
-                h.Play("1 DPadUp\n1\n1 A\n1\n1 A\n2");
+                h.Play(Harness.Quit);
                 Assert.True(h.Game.ExitRequested);
             }
             using (Harness h = new Harness(storage: storage))
@@ -62,7 +62,7 @@ namespace FTD.Tests
             {
                 storage = h.Storage;
                 h.ToMainMenu();
-                h.Play(Harness.Up + "\n1 A\n1\n1 A\n2");
+                h.Play(Harness.Quit);
                 byte[] save = File.ReadAllBytes(h.SavePath);
                 length = save.Length;
                 File.WriteAllBytes(h.SavePath, save.Take(45).ToArray());
@@ -70,7 +70,7 @@ namespace FTD.Tests
             using (Harness h = new Harness(storage: storage))
             {
                 h.ToMainMenu();
-                h.Play("guide 0\n1\n" + Harness.Up + "\n1 A\n1\n1 A\n2");
+                h.Play("guide 0\n1\n" + Harness.Quit);
                 Assert.Contains("message box \"Error\": Failed to load", h.Output);
                 Assert.Equal(2, h.Output.Split("container opened").Length - 1);
                 Assert.Equal(2, h.Output.Split("container closed").Length - 1);
